@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace MyLib
+{
+    public class MyDT : MonoBehaviour
+    {
+        [System.Serializable]
+        public enum EnumBtnTarget
+        {
+            AppManager,
+            SceneManager,
+            SocialManager,
+            Other,
+
+            Self,
+            Parrent,
+            BgScript,
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using System.Diagnostics;
+
+public static class DebugLogger {
+
+	[Conditional ("UNITY_EDITOR")]
+	public static void Log(object o){
+		Debug.Log (o);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MemoMemo : MonoBehaviour {
+
+	public string				textAreaMemo;
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using Stores;
+using Stores.Requests;
+using MyLib;
+using MyLib.MyDT;
+
+public class Profile3 : StgBase {
+
+	GameObject goEnding;
+#line hidden
+	protected override void AwakeStg() {
+	}
+#line hidden
+	protected override void StartStg() {
+		AppManager.instance.bProfileFlg = false;
+		AudioManager.instance._SetData( "laterdate_bgm", enumSoundType.BGM , false , 1f , true );
+		AudioManager.instance._Play( "laterdate_bgm" );
+		strBeforBGMName = "laterdate_bgm";
+		setProfileCsvData();
+		GC_GameManager.goBlackScreen.SetActive( false );
+		iNowBg = 21;
+		setObjBaseBg21();
+		setObjOpteBg21();
+		GC_GameManager.goHeader.SetActive( false );
+		StartCoroutine( "scFirstAction" );
+	}
+#line hidden
+	private IEnumerator scFirstAction() {
+		GC_GameManager.goFadeIn.GetComponent<TweenAlpha>().enabled = true;
+		yield return new WaitForSeconds( 6f );
+		ctrlTalk( 1 , true , true );
+	}
+#line hidden
+	protected override void closePopUpOpt() {
+		ctrlTalk( 1 , true , true );
+	}
+#line hidden
+	protected override void setEndTalkOption( string[] strArrArg ) {
+		StartCoroutine( "scAutoFadeMoveTalk" , strArrArg );
+		switch ( strArrArg[0].ToString() ) {
+			case "40" :
+				StartCoroutine( "scFadeIn" , "Gallery" );
+				break;
+		}
+		if ( goStill != null ) {
+			Destroy( goStill );
+			goStill = null;
+		}
+		if ( GC_GameManager.goFullBody.activeSelf == true ) {
+			GC_GameManager.goFullBody.SetActive( false );
+		}
+	}
+#line hidden
+	private IEnumerator scEndTitle() {
+		setBottomObj( "Fade/FadeOutWhite" , ref goFadeInOut );
+		goFadeInOut.GetComponent<UISprite>().depth = 2000;
+		yield return new WaitForSeconds( 4f );
+		setBottomObj( "Common/EndTitleTrue" , ref goTmp );
+		yield return new WaitForSeconds( 4f );
+		goTmp.GetComponent<BoxCollider>().enabled = true;
+	}
+#line hidden
+	protected override void setBgCollider( string[] strArrArgs ) {
+		switch ( strArrArgs[0].ToString() ) {
+			case "EndTitle" :
+				AudioManager.instance._Play( "button" );
+				StartCoroutine( "scEndRoll" );
+				break;
+		}
+	}
+#line hidden
+	private IEnumerator scEndRoll() {
+		GC_GameManager.goAllNotActive.SetActive( true );
+		goTmp.GetComponent<TweenAlpha>().PlayReverse();
+		yield return new WaitForSeconds( 2f );
+		yield return new WaitForSeconds( 2f );
+		setBottomObj( "Common/Ending" , ref goEnding );
+		goEnding.transform.FindChild( "TrueEndBack" ).gameObject.SetActive( true );
+		yield return new WaitForSeconds( 1f );
+		Destroy( goFadeInOut );
+		goFadeInOut = null;
+		yield return new WaitForSeconds( 71f );
+		StartCoroutine( "scFadeIn" , "Title" );
+	}
+#line hidden
+	private IEnumerator scTimeLagTalk() {
+		GC_GameManager.goAllNotActive.SetActive( true );
+		yield return new WaitForSeconds( 1f );
+		ctrlTalk( 56 , true , true );
+	}
+}
