@@ -1,6 +1,6 @@
 using UnityEngine;
 using NendUnityPlugin.AD;
-using AdsDataClass;
+using static AdsDataClass;
 
 public class AdsManagerBanner : MonoBehaviour {
 	private GameObject goTmp;

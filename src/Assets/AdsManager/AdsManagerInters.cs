@@ -1,7 +1,7 @@
 using UnityEngine;
 using NendUnityPlugin.AD;
 using System.Collections;
-using AdsDataClass;
+using static AdsDataClass;
 
 public class AdsManagerInters : MonoBehaviour {
 	private GameObject goTmp;

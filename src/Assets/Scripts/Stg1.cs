@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Stores;
 using Stores.Requests;
 using MyLib;
-using MyLib.MyDT;
+using static MyLib.MyDT;
 
 public class Stg1 : StgBase {
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using MyLib;
-using MyLib.MyDT;
+using static MyLib.MyDT;
 
 public class Stg7 : StgBase
 {

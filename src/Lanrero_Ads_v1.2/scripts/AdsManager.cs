@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class AdsManager : MonoBehaviour
 {
+	public enum enumBanner { BANNER_COLOR = 1, BANNER_BLACK = 2 }
+	public enum enumADPos { POS_LEFT = 1, POS_RIGHT = 2 }
 	//インスペクター記述変数
 	public bool bOnGui;
 	public AdsDataClass.AdsWWWInfo C_AdsWWWInfo = new AdsDataClass.AdsWWWInfo();
@@ -150,6 +152,7 @@ public class AdsManager : MonoBehaviour
 	
 	void Start()
 	{
+		AdfuriMovie = GameObject.Find("AdfurikunMovieRewardUtility").GetComponent<AdfurikunMovieRewardUtility>();
 		Video_Init();
 	}
 	

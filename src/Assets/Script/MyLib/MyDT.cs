@@ -15,6 +15,7 @@ namespace MyLib
             Self,
             Parrent,
             BgScript,
+            None,
         }
     }
 }

@@ -5,6 +5,6 @@ public static class DebugLogger {
 
 	[Conditional ("UNITY_EDITOR")]
 	public static void Log(object o){
-		Debug.Log (o);
+		UnityEngine.Debug.Log (o);
 	}
 }

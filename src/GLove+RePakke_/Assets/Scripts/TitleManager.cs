@@ -40,8 +40,8 @@ public class TitleManager : MonoBehaviour {
 			AppManager.instance.bkakinNoAd = true;
 		}
 		if( AppManager.instance.bkakinNoAd == false ) {
-        	AdsManager.instance.ctrlShowBanner(AdsManager.enumBanner.BANNER_COLOR, false);
-			AdsManager.instance.ctrlShowBanner(AdsManager.enumBanner.BANNER_BLACK, true);
+        	AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_COLOR, false);
+			AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_BLACK, true);
 		}
 
 		AudioManager.instance._Destroy( enumSoundType.BGM, true );

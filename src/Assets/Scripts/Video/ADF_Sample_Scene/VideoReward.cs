@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using AdfurikunMovieRewardUtility;
+using static AdfurikunMovieRewardUtility;
 
 public class VideoReward : MonoBehaviour {
 
