@@ -10,17 +10,21 @@ using Xunit;
 
 static class Play
 {
-	// A new session: the engine starts over (PlayerPrefs in memory), prefs are set, then Title loads.
+	// A new session: the engine starts over with the default settings and PlayerPrefs in memory (or in
+	// prefsFile), then setup runs (prefs, settings), then Title loads.
 	// With testData, Resources come from tests/Data/<testData> instead of the game's own.
-	public static void Start(Action prefs = null, string testData = null)
+	public static void Start(Action setup = null, string testData = null, string prefsFile = null)
 	{
 		typeof(PurchaseM).GetField("m_StoreController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		StandIn.PlayerPrefsPath = null;
+		StandIn.PlayerPrefsPath = prefsFile;
 		StandIn.ResourcesPath = Path.Combine(AppContext.BaseDirectory, testData == null ? "Resources" : Path.Combine("Data", testData));
 		Application.systemLanguage = SystemLanguage.Japanese;
+		Application.platform = RuntimePlatform.Android;
+		Screen.width = 720;
+		Screen.height = 1280;
 		Scenes.AdsUrl = null;
 		StandIn.Reset();
-		prefs?.Invoke();
+		setup?.Invoke();
 		Scenes.Start();
 	}
 

@@ -98,10 +98,10 @@ public static class Scenes
 		tm.goFadeIn = Obj("FadeIn", goBottom, false);
 		tm.goAllNonActive = Obj("AllNonActive", goBottom, false);
 		tm.goTitlePanel = Obj("TitlePanel", goMiddle, false);
-		tm.goKiri1 = Obj("Kiri1", goMiddle, false);
-		tm.goKiri2 = Obj("Kiri2", goMiddle, false);
-		tm.goKiri3 = Obj("Kiri3", goMiddle, false);
-		tm.goKiri4 = Obj("Kiri4", goMiddle, false);
+		tm.goKiri1 = Fog("Kiri1", goMiddle);
+		tm.goKiri2 = Fog("Kiri2", goMiddle);
+		tm.goKiri3 = Fog("Kiri3", goMiddle);
+		tm.goKiri4 = Fog("Kiri4", goMiddle);
 		tm.goOverRay = Obj("OverRay", goBottom, false);
 		tm.goBtnSet = Obj("BtnSet", goMiddle, false);
 		Btn("StartBtn", tm.goBtnSet, "nextScene", "Game");
@@ -111,6 +111,20 @@ public static class Scenes
 		Btn("MenuBtn", tm.goBtnSet2, "showMenu");
 		Btn("ShopBtn", tm.goBtnSet2, "showShop");
 		go.SetActive(true);
+	}
+
+	// A fog of the title: it drifts on its TweenPosition, and each drift's end starts the next.
+	static GameObject Fog(string strName, GameObject goParent)
+	{
+		GameObject go = Obj(strName, goParent, false);
+		TweenPosition twp = go.AddComponent<TweenPosition>();
+		twp.from = new Vector3(-800, 0, 0);
+		twp.to = new Vector3(800, 0, 0);
+		twp.enabled = false;
+		FogMng fog = go.AddComponent<FogMng>();
+		fog.Twp = twp;
+		twp.onFinished = fog.TweenPosSetEvent;
+		return go;
 	}
 
 	// The ads kit's object: two banners and an interstitial, each network with placeholder ids.

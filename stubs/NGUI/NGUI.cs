@@ -1,5 +1,6 @@
 // Stand-in for NGUI (the UI kit the game's scenes are built with): the widgets and tweens the scripts call.
-// A tween plays while it is enabled, moves its value on the game clock and stops at its end.
+// A tween plays while it is enabled, moves its value on the game clock and stops at its end, where it calls
+// onFinished (what a prefab wires to the tween's end).
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -22,6 +23,7 @@ public abstract class UITweener : MonoBehaviour
 	float fFactor;
 	int iDirection = 1;
 	public float duration = 1f;
+	public System.Action onFinished;
 
 	public void PlayForward() { iDirection = 1; enabled = true; }
 	public void PlayReverse() { iDirection = -1; enabled = true; }
@@ -33,7 +35,9 @@ public abstract class UITweener : MonoBehaviour
 		if (fFactor > 1f) fFactor = 1f;
 		if (fFactor < 0f) fFactor = 0f;
 		Sample(fFactor);
-		if (fFactor == (iDirection > 0 ? 1f : 0f)) enabled = false;
+		if (fFactor != (iDirection > 0 ? 1f : 0f)) return;
+		enabled = false;
+		if (onFinished != null) onFinished();
 	}
 
 	protected abstract void Sample(float factor);

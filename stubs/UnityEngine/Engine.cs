@@ -68,7 +68,8 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.Japanese;
 		public static RuntimePlatform platform = RuntimePlatform.Android;
 		public static string version = "1.0";
-		public static string temporaryCachePath = Path.Combine(Path.GetTempPath(), "jikobukken-cache");
+		public static string strCachePath = Path.Combine(Path.GetTempPath(), "jikobukken-cache");
+		public static string temporaryCachePath { get { Directory.CreateDirectory(strCachePath); return strCachePath; } }
 		public static string loadedLevelName { get { return StandIn.strLoadedScene; } }
 		public static void LoadLevel(string name) { StandIn.LoadScene(name); }
 		public static void OpenURL(string url) { StandIn.Report("url", url); }

@@ -56,7 +56,14 @@ namespace UnityEngine
 		}
 
 		public static void Pause(bool pauseStatus) { Broadcast("OnApplicationPause", pauseStatus); }
-		public static void Quit() { Broadcast("OnApplicationQuit", null); PlayerPrefs.Save(); bQuit = true; }
+		// Quit: OnApplicationQuit, then every object goes (OnDestroy) and PlayerPrefs are written.
+		public static void Quit()
+		{
+			Broadcast("OnApplicationQuit", null);
+			foreach (GameObject go in roots.ToArray()) DestroyNow(go);
+			PlayerPrefs.Save();
+			bQuit = true;
+		}
 
 		public static void Tick()
 		{
@@ -75,7 +82,7 @@ namespace UnityEngine
 				Call(mb, "Update");
 				Call(mb, "OnGUI");
 			}
-			foreach (Invocation inv in invokes.Where(i => i.fTime <= Time.time && i.iFrame < Time.frameCount).OrderBy(i => i.fTime).ToList()) {
+			foreach (Invocation inv in invokes.Where(i => i.fTime <= Time.time + 1e-4f && i.iFrame < Time.frameCount).OrderBy(i => i.fTime).ToList()) {
 				if (!invokes.Remove(inv)) continue;
 				if (!inv.owner.bDestroyed) Call(inv.owner, inv.strMethodName);
 			}

@@ -158,7 +158,7 @@ public class StgBase : MonoBehaviour {
 			yield break;
 		}
 		if (iTalkRow >= 0) yield break;
-		GC_GameManager.goAllNotActive.SetActive(bEndFooterMenuLock);
+		GC_GameManager.goAllNotActive.SetActive(false);
 		if (bHideBase) {
 			GC_GameManager.goHeaderOff.SetActive(false);
 			setFooterBtnOn();

@@ -220,7 +220,7 @@ public class AdsManager : MonoBehaviour
         C_AdsInters.gcAdsInters.setDispersion (bFrequency, fInterval);
       }
     } else if (Application.systemLanguage != SystemLanguage.Japanese) {
-      C_AdsInters.gcAdsInters.setShow ("Adfuri", fInterval);
+      C_AdsInters.gcAdsInters.setShow ("Adfuri", fInterval == 9999.0f ? C_AdsInters.gcAdsInters.C_AdsDataInters.fInterval : fInterval);
     }
 	}
 	
