@@ -143,6 +143,9 @@ public class StgBase : MonoBehaviour {
 		int iRow = getTalkRow(int.Parse(strArrArg[0]));
 		bool bHideBase = bAutoHideBase;
 		yield return null;
+		//終了時のロックはこの会話の終了にだけ効く
+		bool bLock = bEndFooterMenuLock;
+		bEndFooterMenuLock = false;
 		if (strArrTalk[iRow, 3] == "1") {
 			GC_GameManager.goAllNotActive.SetActive(true);
 			GameObject goFade = setBottomObj("Fade/FadeInOut");
@@ -158,10 +161,10 @@ public class StgBase : MonoBehaviour {
 			yield break;
 		}
 		if (iTalkRow >= 0) yield break;
-		GC_GameManager.goAllNotActive.SetActive(false);
+		GC_GameManager.goAllNotActive.SetActive(bLock);
 		if (bHideBase) {
 			GC_GameManager.goHeaderOff.SetActive(false);
-			setFooterBtnOn();
+			if (!bLock) setFooterBtnOn();
 		}
 	}
 
