@@ -95,6 +95,6 @@ static class Play
 
 	public static void NoErrors()
 	{
-		Assert.Empty(StandIn.Reports.Where(r => r.StartsWith("[exception]") || r.StartsWith("[error]")));
+		Assert.DoesNotContain(StandIn.Reports, r => r.StartsWith("[exception]") || r.StartsWith("[error]"));
 	}
 }

@@ -4,6 +4,16 @@ using Xunit;
 
 public class StgBaseTests
 {
+	static string AfterStg7sFirstTalk()
+	{
+		Play.Start(testData: "Rules");
+		Play.Stage(7);
+		Play.Wait(14);
+		string strText = Play.Next();
+		Play.Wait(0.1f);
+		return strText;
+	}
+
 	[Fact]
 	public void TalkRunsRowByRowChainsToTheNextTalkAndFadesToTheViewItNames()
 	{
@@ -30,11 +40,7 @@ public class StgBaseTests
 	[Fact]
 	public void MoveIsRefusedWhileTheStageLocksItThenRunsItsEndOption()
 	{
-		Play.Start(testData: "Rules");
-		Play.Stage(7);
-		Play.Wait(14);
-		Assert.Equal("the house", Play.Next());
-		Play.Wait(0.1f);
+		Assert.Equal("the house", AfterStg7sFirstTalk());
 		Play.Send("SceneManager", "moveView", "12");
 		Assert.Equal(7, Play.Get<Stg7>().iNowBg);
 		Assert.Equal("not yet", Play.Next());
@@ -48,11 +54,7 @@ public class StgBaseTests
 	[Fact]
 	public void ItemsAreGotSelectedZoomedAndCombined()
 	{
-		Play.Start(testData: "Rules");
-		Play.Stage(7);
-		Play.Wait(14);
-		Play.Next();
-		Play.Wait(0.1f);
+		AfterStg7sFirstTalk();
 		Play.Send("SceneManager", "setBgCollider", "item14");
 		Play.Send("SceneManager", "setBgCollider", "item15");
 		Stg7 stg = Play.Get<Stg7>();
@@ -77,11 +79,7 @@ public class StgBaseTests
 	[Fact]
 	public void HiddenItemSetsItsDigitOfKakusiItem()
 	{
-		Play.Start(testData: "Rules");
-		Play.Stage(7);
-		Play.Wait(14);
-		Play.Next();
-		Play.Wait(0.1f);
+		AfterStg7sFirstTalk();
 		Play.Send("SceneManager", "setBgCollider", "item25");
 		Assert.Equal("000001", PlayerPrefs.GetString("KakusiItem"));
 		Assert.True(Play.Get<Stg7>().bItem25Get);

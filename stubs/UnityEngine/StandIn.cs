@@ -285,7 +285,7 @@ namespace UnityEngine
 					object v = f.GetValue(comp);
 					if (v is Object o && map.TryGetValue(o, out Object mapped)) {
 						f.SetValue(comp, mapped);
-					} else if (v != null && !(v is Object) && f.FieldType.IsClass && f.FieldType.IsSerializable && !(v is string) && !(v is Array)) {
+					} else if (v != null && !(v is Object) && f.FieldType.IsClass && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && !(v is string) && !(v is Array)) {
 						object copy = v.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
 						f.SetValue(comp, copy);
 					}
