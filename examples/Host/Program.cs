@@ -27,7 +27,7 @@ public static class Program
 			string[] strArr = strLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (strArr.Length == 0 || strArr[0].StartsWith("#")) continue;
 			Console.WriteLine("> " + strLine.Trim());
-			GameObject go = strArr.Length > 1 ? GameObject.Find(strArr[1]) : null;
+			GameObject go = (strArr[0] == "click" || strArr[0] == "send") && strArr.Length > 1 ? GameObject.Find(strArr[1]) : null;
 			switch (strArr[0]) {
 				case "wait": StandIn.Run(float.Parse(strArr[1], CultureInfo.InvariantCulture)); break;
 				case "click":

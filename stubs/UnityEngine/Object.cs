@@ -14,7 +14,6 @@ namespace UnityEngine
 		public virtual string name { get { return strName; } set { strName = value; } }
 
 		public static void Destroy(Object obj) { if (!(obj is null)) StandIn.QueueDestroy(obj); }
-		public static void Destroy(Object obj, float t) { Destroy(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -197,9 +196,8 @@ namespace UnityEngine
 			set { gameObject.SetParentRaw(value); StandIn.Wake(gameObject); }
 		}
 		public Transform root { get { return parentRaw == null ? this : parentRaw.root; } }
-		public int childCount { get { return children.Count; } }
 
-		// FindChild / Find: a path of names below this one, inactive children included.
+		// FindChild: a path of names below this one, inactive children included.
 		public Transform FindChild(string name)
 		{
 			Transform t = this;
@@ -216,7 +214,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string name) { return FindChild(name); }
 	}
 
 	public class Behaviour : Component
@@ -260,12 +257,10 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { StandIn.StopRoutines(c => c.owner == this && c.strMethodName == methodName); }
 		public void StopCoroutine(System.Collections.IEnumerator routine) { StandIn.StopRoutines(c => c.owner == this && c.root == routine); }
 		public void StopCoroutine(Coroutine routine) { StandIn.StopRoutines(c => c == routine); }
-		public void StopAllCoroutines() { StandIn.StopRoutines(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) { StandIn.invokes.Add(new StandIn.Invocation { owner = this, strMethodName = methodName, fTime = Time.time + time }); }
 		public bool IsInvoking(string methodName) { return StandIn.invokes.Any(i => i.owner == this && i.strMethodName == methodName); }
 		public void CancelInvoke(string methodName) { StandIn.invokes.RemoveAll(i => i.owner == this && i.strMethodName == methodName); }
-		public void CancelInvoke() { StandIn.invokes.RemoveAll(i => i.owner == this); }
 	}
 
 	public class YieldInstruction { }

@@ -108,10 +108,15 @@ public class StgBase : MonoBehaviour {
 	void showTalk (int iRow) {
 		iTalkRow = iRow;
 		GC_GameManager.uilFullLabel.text = string.Empty;
-		GC_TypingText.strMessageText = strArrTalk[iRow, 1];
+		setTypingText(strArrTalk[iRow, 1]);
+		if (!GC_TypingText.IsInvoking("textshow")) GC_TypingText.textshow();
+	}
+
+	//文字送りを最初から（空なら止める）
+	void setTypingText (string strText) {
+		GC_TypingText.strMessageText = strText;
 		GC_TypingText.strViewText = string.Empty;
 		GC_TypingText.iTextQLen = 0;
-		if (!GC_TypingText.IsInvoking("textshow")) GC_TypingText.textshow();
 	}
 
 	//会話窓のタップ：文字送り中なら全文を出し、出ていれば次の行へ、最後の行なら終了
@@ -119,9 +124,7 @@ public class StgBase : MonoBehaviour {
 		if (iTalkRow < 0) return;
 		if (GC_TypingText.strMessageText != string.Empty) {
 			GC_GameManager.uilFullLabel.text = GC_TypingText.strMessageText.Replace("@", "\n").Replace("%", GC_GameManager.strChoiceName);
-			GC_TypingText.strMessageText = string.Empty;
-			GC_TypingText.strViewText = string.Empty;
-			GC_TypingText.iTextQLen = 0;
+			setTypingText(string.Empty);
 			return;
 		}
 		if (strArrTalk[iTalkRow, 2] == "1") {
@@ -146,15 +149,17 @@ public class StgBase : MonoBehaviour {
 		//終了時のロックはこの会話の終了にだけ効く
 		bool bLock = bEndFooterMenuLock;
 		bEndFooterMenuLock = false;
-		if (strArrTalk[iRow, 3] == "1") {
+		bool bFade = strArrTalk[iRow, 3] == "1";
+		GameObject goFade = null;
+		if (bFade) {
 			GC_GameManager.goAllNotActive.SetActive(true);
-			GameObject goFade = setBottomObj("Fade/FadeInOut");
+			goFade = setBottomObj("Fade/FadeInOut");
 			yield return new WaitForSeconds(1.0f);
-			if (!string.IsNullOrEmpty(strArrTalk[iRow, 4])) moveView(new string[]{ strArrTalk[iRow, 4] });
+		}
+		if (!string.IsNullOrEmpty(strArrTalk[iRow, 4])) moveView(new string[]{ strArrTalk[iRow, 4] });
+		if (bFade) {
 			yield return new WaitForSeconds(1.0f);
 			Destroy(goFade);
-		} else if (!string.IsNullOrEmpty(strArrTalk[iRow, 4])) {
-			moveView(new string[]{ strArrTalk[iRow, 4] });
 		}
 		if (!string.IsNullOrEmpty(strArrTalk[iRow, 5])) {
 			ctrlTalk(int.Parse(strArrTalk[iRow, 5]));
