@@ -89,6 +89,16 @@ public class AdsTests
 		Assert.Equal(2, StandIn.Reports.Count(r => r == "[ad] adfurikun movie adfuri-movie-app prepared"));
 		Assert.True(AdsManager.instance.MoviReward);
 		Assert.True(AdsViewSeting.Instance.ShowIntersView);
+
+		// Title → stage select → Back: the Title's second AdsManager is gone before its Start
+		Play.Wait(6);
+		Play.Click("StgSelectBtn");
+		Play.Wait(3);
+		Play.Click("BackBtn");
+		Play.Wait(7);
+		int iPrepared = StandIn.Reports.Count(r => r == "[ad] adfurikun movie adfuri-movie-app prepared");
+		AdsManager.instance.ctrlShowVideo_OnReward();
+		Assert.Equal(iPrepared + 1, StandIn.Reports.Count(r => r == "[ad] adfurikun movie adfuri-movie-app prepared"));
 	}
 
 	[Fact]

@@ -32,6 +32,8 @@ public class StoryStg1Tests
 		Assert.True(stg.bItem3Get);
 		Play.Next();
 		Play.Click("Tap");
+		Play.Click("Tap");
+		Assert.Null(Play.Find("ZmItem_item(Clone)"));
 
 		Play.Click("Right");
 		Assert.Equal(4, stg.iNowBg);

@@ -20,6 +20,7 @@ public class StoryStg2Tests
 		Play.Send("SceneManager", "setBgCollider", "item04");
 		Assert.Equal(new[] { "item4" }, stg.listStrItem);
 		Assert.True(stg.bItem4Get);
+		Assert.True(Play.Reported("[sound] play stage_title") && Play.Reported("[sound] play stage_BGM") && Play.Reported("[sound] play itemget"));
 		Play.Click("ItemIcon_item4(Clone)");
 		Play.Click("Tap");
 		Play.Next();

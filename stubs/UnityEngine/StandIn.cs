@@ -73,7 +73,7 @@ namespace UnityEngine
 
 			List<MonoBehaviour> behaviours = Behaviours().ToList();
 			foreach (MonoBehaviour mb in behaviours) {
-				if (mb.bStarted || !mb.enabled || !Alive(mb)) continue;
+				if (mb.bStarted || !mb.enabled || !Alive(mb) || destroyQueue.Contains(mb.gameObject)) continue;
 				mb.bStarted = true;
 				if (Call(mb, "Start") is IEnumerator routine) StartRoutine(mb, routine, "Start");
 			}

@@ -64,6 +64,12 @@ public class StgBase : MonoBehaviour {
 		MyMethod.setBm(ref GC_GameManager.C_TalkObj.goParrent, "nextTalk");
 		MyMethod.setBm(ref GC_GameManager.goTap, "ctrlZmItem");
 		MyMethod.setBm(ref GC_GameManager.goZmBgCancel, "resetBgZm");
+		//全ステージ共通の音（ステージ側で登録済みの名前はそちらが優先）
+		AudioManager.instance._SetData("stage_title", enumSoundType.SE, false, 1f, false);
+		AudioManager.instance._SetData("itemget", enumSoundType.SE, false, 1f, false);
+		AudioManager.instance._SetData("choice", enumSoundType.SE, false, 1f, false);
+		AudioManager.instance._SetData("oepn_refrigerator", enumSoundType.SE, false, 1f, false);
+		AudioManager.instance._SetData("stage_BGM", enumSoundType.BGM, false, 1f, true);
 		StartStg();
 	}
 
@@ -358,7 +364,7 @@ public class StgBase : MonoBehaviour {
 			setFooterBtnOn();
 			return;
 		}
-		if (!GC_GameManager.bItemSelect) return;
+		if (!GC_GameManager.bItemSelect || strSelectItemName == string.Empty) return;
 		string strItemName = "item" + strSelectItemName;
 		GC_ItemManager.setZmItem(strItemName);
 		MyMethod.setBm(ref GC_ItemManager.goZmItem, "setItemGousei", MyDT.EnumBtnTarget.SceneManager, new string[]{ strSelectItemName });
