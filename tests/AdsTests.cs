@@ -83,10 +83,11 @@ public class AdsTests
 	public void RewardMoviePlaysAndItsFinishReloadsIt()
 	{
 		Play.Start();
+		int Prepared() => StandIn.Reports.Count(r => r == "[ad] adfurikun movie adfuri-movie-app prepared");
 		Play.Wait(1);
 		AdsManager.instance.ctrlShowVideo_OnReward();
 		Assert.True(Play.Reported("[ad] adfurikun movie adfuri-movie-app play"));
-		Assert.Equal(2, StandIn.Reports.Count(r => r == "[ad] adfurikun movie adfuri-movie-app prepared"));
+		Assert.Equal(2, Prepared());
 		Assert.True(AdsManager.instance.MoviReward);
 		Assert.True(AdsViewSeting.Instance.ShowIntersView);
 
@@ -96,9 +97,9 @@ public class AdsTests
 		Play.Wait(3);
 		Play.Click("BackBtn");
 		Play.Wait(7);
-		int iPrepared = StandIn.Reports.Count(r => r == "[ad] adfurikun movie adfuri-movie-app prepared");
+		int iPrepared = Prepared();
 		AdsManager.instance.ctrlShowVideo_OnReward();
-		Assert.Equal(iPrepared + 1, StandIn.Reports.Count(r => r == "[ad] adfurikun movie adfuri-movie-app prepared"));
+		Assert.Equal(iPrepared + 1, Prepared());
 	}
 
 	[Fact]
