@@ -41,6 +41,7 @@ public class AdsTests
 		AdsManager.instance.ctrlShowInters();
 		Play.Wait(1.5f);
 		Assert.True(Play.Reported("[ad] adfurikun interstitial adfuri-inters show"));
+		Assert.Same(Play.Find("AdfurikunUtility").GetComponent<AdfurikunUtility>(), AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.auAdfuri);
 		Assert.NotNull(Play.Find("UI Root/Camera/DummyCollider(Clone)"));
 	}
 
@@ -142,6 +143,40 @@ public class AdsTests
 		Play.Wait(1);
 		Assert.Equal(1, AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.iFrequency);
 		Assert.True(Play.Reported("[ad] nend interstitial 2001 load"));
+
+		// a server that doesn't answer in time (the version, or only the settings): the inspector's, no version kept
+		foreach (bool bVer in new[] { false, true }) {
+			var listener = Unanswering(bVer);
+			Play.Start(() => Scenes.AdsUrl = "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/");
+			Play.Wait(45);
+			listener.Stop();
+			Assert.True(Play.Reported("[ad] nend interstitial 2001 load"));
+			Assert.Equal(0, PlayerPrefs.GetInt("AdsVer_AndroidPub"));
+			Play.NoErrors();
+		}
+	}
+
+	// A server on this machine that answers the version with "3" when bVer, and never answers anything else.
+	static System.Net.Sockets.TcpListener Unanswering(bool bVer)
+	{
+		var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		listener.Start();
+		System.Threading.Tasks.Task.Run(() => {
+			var held = new System.Collections.Generic.List<System.Net.Sockets.TcpClient>();
+			try {
+				while (true) {
+					var client = listener.AcceptTcpClient();
+					held.Add(client);
+					byte[] buf = new byte[4096];
+					int n = client.GetStream().Read(buf, 0, buf.Length);
+					if (bVer && System.Text.Encoding.ASCII.GetString(buf, 0, n).Contains("Android_Ver.txt")) {
+						client.GetStream().Write(System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1\r\nConnection: close\r\n\r\n3"));
+						client.Close();
+					}
+				}
+			} catch (System.Exception) { }
+		});
+		return listener;
 	}
 
 	[Fact]

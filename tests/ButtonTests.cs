@@ -1,4 +1,5 @@
 // BtnMng armed by MyMethod.setBm, MyMethod's helpers, FogMng, the Zucks components, DestoryObj and MyCSV.
+using System.Linq;
 using MyLib;
 using UnityEngine;
 using Xunit;
@@ -19,6 +20,17 @@ public class ButtonTests
 		MyMethod.setBm(ref goBtn, "OpenSns", MyDT.EnumBtnTarget.SocialManager, new string[] { "kiyaku" });
 		Play.Click("TestBtn");
 		Assert.True(Play.Reported("[url] https://studio.example/smartphone_app/RulesOnUse.html"));
+
+		// a waiting button takes no second tap until its message has gone, then takes the next
+		int Opened() => StandIn.Reports.Count(r => r == "[url] https://studio.example/smartphone_app/RulesOnUse.html");
+		MyMethod.setBm(ref goBtn, "OpenSns", MyDT.EnumBtnTarget.SocialManager, new string[] { "kiyaku" }, true);
+		Play.Click("TestBtn");
+		Play.Click("TestBtn");
+		Play.Wait(0.6f);
+		Assert.Equal(2, Opened());
+		Play.Click("TestBtn");
+		Play.Wait(0.6f);
+		Assert.Equal(3, Opened());
 
 		MyMethod.setBm(ref goBtn, "debugAllKaihou", MyDT.EnumBtnTarget.Other);
 		goBtn.GetComponent<BtnMng>().strTOName = "PPManager";
@@ -126,7 +138,7 @@ public class ButtonTests
 	}
 
 	[Fact]
-	public void CsvGridDropsTheLastFieldAndLineAndUnquotes()
+	public void CsvGridReadsEveryRowAndFieldAndUnquotes()
 	{
 		string[,] strArr = MyCSV.SplitCsvGrid("a,\"b,c\",\"say \"\"hi\"\"\",\r\n1,,3,\r\n");
 		Assert.Equal(2, strArr.GetLength(0));
@@ -135,5 +147,13 @@ public class ButtonTests
 		Assert.Equal("say \"hi\"", strArr[0, 2]);
 		Assert.Equal("", strArr[1, 1]);
 		Assert.Equal("3", strArr[1, 2]);
+
+		// line feeds only, no newline after the last row, a later row wider than the first
+		strArr = MyCSV.SplitCsvGrid("a,b,\n1,2,3,\n4,5,6");
+		Assert.Equal(3, strArr.GetLength(0));
+		Assert.Equal(3, strArr.GetLength(1));
+		Assert.Equal("b", strArr[0, 1]);
+		Assert.Equal("3", strArr[1, 2]);
+		Assert.Equal("6", strArr[2, 2]);
 	}
 }

@@ -62,6 +62,15 @@ public class SoundTests
 		Assert.False(am.isPlaySound("bgm"));
 		Assert.Equal(1f, am._ReturnSoundVolume("bgm"));
 
+		// a fade started on another sound lets this one's fade-out end
+		am._Play("bgm");
+		am._StopEffect("bgm", 1f);
+		Play.Wait(0.5f);
+		am._PlayVolume("voice", 0f, 1f, 1f);
+		Play.Wait(0.6f);
+		Assert.False(am.isPlaySound("bgm"));
+		Assert.Equal(1f, am._ReturnSoundVolume("bgm"));
+
 		am.chageVolume("bgm", 0.3f);
 		Assert.Equal(0.3f, am._ReturnSoundVolume("bgm"));
 	}

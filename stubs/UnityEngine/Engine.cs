@@ -180,28 +180,37 @@ namespace UnityEngine
 	public class Collider : Behaviour { }
 	public class BoxCollider : Collider { }
 
-	// WWW: fetches an http:// or file:// address at once (the game waits on isDone).
+	// WWW: a file:// address is read at once; an http:// one is fetched on another thread: the first look at isDone
+	// gives it up to a second of real time to answer, each later look 5 ms. Until then error is null and text empty.
 	public class WWW
 	{
 		public string url { get; }
-		public string error { get; }
-		public byte[] bytes { get; } = new byte[0];
-		public bool isDone { get { return true; } }
+		public string error { get; private set; }
+		public byte[] bytes { get; private set; } = new byte[0];
+		public bool isDone { get { return request == null || request.Wait(iLooks++ == 0 ? 1000 : 5); } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+		readonly System.Threading.Tasks.Task request;
+		int iLooks;
 
 		public WWW(string url)
 		{
 			this.url = url;
 			try {
 				var uri = new Uri(url);
-				if (uri.IsFile) {
-					bytes = File.ReadAllBytes(uri.LocalPath);
-				} else {
-					using (var client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) }) {
-						var response = client.GetAsync(uri).GetAwaiter().GetResult();
-						if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-						else bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-					}
+				if (uri.IsFile) bytes = File.ReadAllBytes(uri.LocalPath);
+				else request = System.Threading.Tasks.Task.Run(() => Fetch(uri));
+			} catch (Exception e) {
+				error = e.Message;
+			}
+		}
+
+		void Fetch(Uri uri)
+		{
+			try {
+				using (var client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) }) {
+					var response = client.GetAsync(uri).GetAwaiter().GetResult();
+					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+					else bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
 				}
 			} catch (Exception e) {
 				error = e.Message;

@@ -98,9 +98,9 @@ public class AdsManagerInters : MonoBehaviour {
 		goTmp = (GameObject)Instantiate(C_AdsDataInters.goAdfuri);
 		goTmp.name = "AdfurikunUtility";		//別で表示されるとハイジャックされるので名前を指定する
 		DontDestroyOnLoad(goTmp);
-		goTmp = null;
 
-		C_AdsDataInters.auAdfuri = C_AdsDataInters.goAdfuri.GetComponent<AdfurikunUtility>();
+		C_AdsDataInters.auAdfuri = goTmp.GetComponent<AdfurikunUtility>();
+		goTmp = null;
 		if (C_AdsDataInters.auAdfuri == null) {
 			C_AdsDataInters.iRateAdfuri = 0;
 			C_AdsDataInters.bUseAdfuri = false;

@@ -245,7 +245,7 @@ public class AudioManager : MonoBehaviour
 		{
 			if((SoundName==C_SoundClass[i].SoundName) && (null != C_SoundClass[i].ASource.clip))
 			{
-                StopIE_Coroutine();//	現在動作中のコルーチンを破棄する → 同時に複数起動することも可能
+                if (i == st_IECoroutineControlINDEX) StopIE_Coroutine();//	同じサウンドの動作中コルーチンを破棄する → 別のサウンドのものは最後まで動く(同時に複数起動することも可能)
                 IE_Coroutine = IE_PlaySoundVolume(i, fMinVol, fMaxVol, fTime,bPause);
                 st_IECoroutineControlINDEX = i;//	現在動作中コルーチン 音声クラスのインデックス値を保持する
 
@@ -391,7 +391,7 @@ public class AudioManager : MonoBehaviour
         {
             if ((null != C_SoundClass[i].ASource) && (null != C_SoundClass[i].ASource.clip) && (SoundName == C_SoundClass[i].SoundName) && (C_SoundClass[i].ASource.isPlaying))
             {
-                StopIE_Coroutine();//	現在動作中のコルーチンを破棄する → 同時に複数起動することも可能
+                if (i == st_IECoroutineControlINDEX) StopIE_Coroutine();//	同じサウンドの動作中コルーチンを破棄する → 別のサウンドのものは最後まで動く(同時に複数起動することも可能)
                 IE_Coroutine = IE_StopSoundEffect(i, StopTime);
                 st_IECoroutineControlINDEX = i;//	現在動作中コルーチン 音声クラスのインデックス値を保持する
 

@@ -15,7 +15,7 @@ namespace MyLib
 		}
 		public static string[,] SplitCsvGrid(string csvText)
 		{
-			var lines = csvText.Split("\n"[0]);
+			var lines = csvText.Replace("\r", "").TrimEnd("\n"[0]).Split("\n"[0]);
 			
 			// 最大幅を返す
 			var width = 0;
@@ -23,14 +23,13 @@ namespace MyLib
 				var row = SplitCsvLine( lines[line] );
 				
 				width = Mathf.Max( width, row.Length );
-				break;
 			}
 			
 			// Grid分のメモリを確保
-			var outputGrid = new string[ lines.Length-1, width-1 ];
-			for ( int y = 0; y < lines.Length-1; y++ ) {
+			var outputGrid = new string[ lines.Length, width ];
+			for ( int y = 0; y < lines.Length; y++ ) {
 				var row = SplitCsvLine( lines[y] );
-				for ( int x = 0; x < row.Length-1; x++ ) {
+				for ( int x = 0; x < row.Length; x++ ) {
 					outputGrid[y,x] = row[x];
 					
 					// ダブルクォーテーションを消す

@@ -150,7 +150,7 @@ public class AdsWWW : MonoBehaviour
 
 		yield return 	StartCoroutine(ResponceCheckForTimeOutWWW(wwwVer, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 
-		if (wwwVer.error != null)
+		if (wwwVer.error != null || !wwwVer.isDone)
 		{
 			if (bDebugLog)
 			{
@@ -202,7 +202,7 @@ public class AdsWWW : MonoBehaviour
 
 			yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 
-			if (www.error != null)
+			if (www.error != null || !www.isDone)
 			{
 				if (bDebugLog)
 				{
@@ -243,7 +243,7 @@ public class AdsWWW : MonoBehaviour
 
 			yield return StartCoroutine(ResponceCheckForTimeOutWWW(www, AdsManager.instance.C_AdsWWWInfo.fTimeOut));
 
-			if (www.error != null)
+			if (www.error != null || !www.isDone)
 			{
 				if (bDebugLog)
 				{

@@ -58,6 +58,7 @@ public class BtnMng : MonoBehaviour {
 		if ( null == goTarget ) return;
 		
 		if ( bWait == true ) {
+			bBtnActCommonFlg = true;
 			StartCoroutine( "scOnClick" );
 		}
 		else {
@@ -71,7 +72,6 @@ public class BtnMng : MonoBehaviour {
 				goTarget.SendMessage( strFuncName );
 			}
 		}
-		bBtnActCommonFlg = false;
 		
 	}
 	
@@ -84,6 +84,7 @@ public class BtnMng : MonoBehaviour {
 		else {
 			goTarget.SendMessage( strFuncName );
 		}
+		bBtnActCommonFlg = false;
 		
 	}
 
