@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Stores;
-using Stores.Requests;
 using MyLib;
 using static MyLib.MyDT;
 
