@@ -7,10 +7,10 @@ using static MyLib.MyDT;
 public class Profile1 : StgBase {
 
 	GameObject goEnding;
-#line hidden
+
 	protected override void AwakeStg() {
 	}
-#line hidden
+
 	protected override void StartStg() {
 		AppManager.instance.bProfileFlg = false;
 		AudioManager.instance._SetData( "laterdate_bgm", enumSoundType.BGM , false , 1f , true );
@@ -23,17 +23,17 @@ public class Profile1 : StgBase {
 		GC_GameManager.goHeader.SetActive( false );
 		StartCoroutine( "scFirstAction" );
 	}
-#line hidden
+
 	private IEnumerator scFirstAction() {
 		GC_GameManager.goFadeIn.GetComponent<TweenAlpha>().enabled = true;
 		yield return new WaitForSeconds( 6f );
 		ctrlTalk( 1 , true , true );
 	}
-#line hidden
+
 	protected override void closePopUpOpt() {
 		ctrlTalk( 1 , true , true );
 	}
-#line hidden
+
 	protected override void setEndTalkOption( string[] strArrArg ) {
 		StartCoroutine( "scAutoFadeMoveTalk" , strArrArg );
 		switch ( strArrArg[0].ToString() ) {
@@ -49,7 +49,7 @@ public class Profile1 : StgBase {
 			GC_GameManager.goFullBody.SetActive( false );
 		}
 	}
-#line hidden
+
 	private IEnumerator scEndTitle() {
 		setBottomObj( "Fade/FadeOutWhite" , ref goFadeInOut );
 		goFadeInOut.GetComponent<UISprite>().depth = 2000;
@@ -58,7 +58,7 @@ public class Profile1 : StgBase {
 		yield return new WaitForSeconds( 4f );
 		goTmp.GetComponent<BoxCollider>().enabled = true;
 	}
-#line hidden
+
 	protected override void setBgCollider( string[] strArrArgs ) {
 		switch ( strArrArgs[0].ToString() ) {
 			case "EndTitle" :
@@ -67,7 +67,7 @@ public class Profile1 : StgBase {
 				break;
 		}
 	}
-#line hidden
+
 	private IEnumerator scEndRoll() {
 		GC_GameManager.goAllNotActive.SetActive( true );
 		goTmp.GetComponent<TweenAlpha>().PlayReverse();
@@ -81,7 +81,7 @@ public class Profile1 : StgBase {
 		yield return new WaitForSeconds( 71f );
 		StartCoroutine( "scFadeIn" , "Title" );
 	}
-#line hidden
+
 	private IEnumerator scTimeLagTalk() {
 		GC_GameManager.goAllNotActive.SetActive( true );
 		yield return new WaitForSeconds( 1f );

@@ -8,10 +8,10 @@ public class Stg1 : StgBase {
 
 	bool bMorisioPut = false;
 	bool bKurayami = false;
-#line hidden
+
 	protected override void AwakeStg() {
 	}
-#line hidden
+
 	protected override void StartStg() {
 		iNowBg = 2;
 		AudioManager.instance._SetData( "prologue_BGM", enumSoundType.BGM , false , 1f , true );
@@ -26,35 +26,35 @@ public class Stg1 : StgBase {
 		setFooterBtnParamOpt();
 		StartCoroutine( "scFirstAction" );
 	}
-#line hidden
+
 	private IEnumerator scFirstAction() {
 		GC_GameManager.goFadeIn.GetComponent<TweenAlpha>().enabled = true;
 		yield return new WaitForSeconds( 6f );
 		ctrlTalk( 1 , true , true );
 	}
-#line hidden
+
 	protected override void closePopUpOpt() {
 		ctrlTalk( 1 , true , true );
 	}
-#line hidden
+
 	protected override void setObjOpteBg1() {
 		if ( bKurayami == true ) {
 			goBg.transform.FindChild( "haikei3" ).gameObject.SetActive( true );
 		}
 	}
-#line hidden
+
 	protected override void setObjOpteBg2() {
 		if ( bKurayami == true ) {
 			goBg.transform.FindChild( "haikei3" ).gameObject.SetActive( true );
 		}
 	}
-#line hidden
+
 	protected override void setObjOpteBg3() {
 		if ( bKurayami == true ) {
 			goBg.transform.FindChild( "haikei3" ).gameObject.SetActive( true );
 		}
 	}
-#line hidden
+
 	protected override void setObjOpteBg4() {
 		if ( bMorisioPut == true ) {
 			goBg.transform.FindChild( "Morisio/item3" ).gameObject.SetActive( true );
@@ -64,25 +64,25 @@ public class Stg1 : StgBase {
 			goBg.transform.FindChild( "haikei3" ).gameObject.SetActive( true );
 		}
 	}
-#line hidden
+
 	protected override void setObjOpteBg5() {
 		if ( bKurayami == true ) {
 			goBg.transform.FindChild( "haikei3" ).gameObject.SetActive( true );
 		}
 	}
-#line hidden
+
 	protected override void setObjOpteBg6() {
 		if ( bKurayami == true ) {
 			goBg.transform.FindChild( "haikei3" ).gameObject.SetActive( true );
 		}
 	}
-#line hidden
+
 	protected override void setObjOpteBg7() {
 		if ( bKurayami == true ) {
 			goBg.transform.FindChild( "haikei3" ).gameObject.SetActive( true );
 		}
 	}
-#line hidden
+
 	protected override void setEndTalkOption( string[] strArrArg ) {
 		StartCoroutine( "scAutoFadeMoveTalk" , strArrArg );
 		switch ( strArrArg[0].ToString() ) {
@@ -121,7 +121,7 @@ public class Stg1 : StgBase {
 			GC_GameManager.goFullBody.SetActive( false );
 		}
 	}
-#line hidden
+
 	protected override IEnumerator scShowTitle( float fInterval , string strStgTitleNum ) {
 		setBottomObj( "Fade/FadeOut" , ref goFadeInOut );
 		AudioManager.instance._StopEffect( "prologue_BGM" , 1f );
@@ -144,7 +144,7 @@ public class Stg1 : StgBase {
 		AudioManager.instance._Play( "stage_BGM" );
 		ctrlTalk( 43 , true , true );
 	}
-#line hidden
+
 	protected override void setNextTalkOpt( string[] iTalkNo ) {
 		switch( iTalkNo[0].ToString() ) {
 			case "94":
@@ -153,7 +153,7 @@ public class Stg1 : StgBase {
 				break;
 		}
 	}
-#line hidden
+
 	private IEnumerator scStartCharaEffect() {
 		yield return new WaitForSeconds( 1f );
 		if ( goStill != null ) {
@@ -165,7 +165,7 @@ public class Stg1 : StgBase {
 			twaTmp.enabled = true;
 		}
 	}
-#line hidden
+
 	protected override void setBgCollider( string[] strArrArgs ) {
 		switch ( strArrArgs[0].ToString() ) {
 			case "ZmReizouko" :
@@ -185,7 +185,7 @@ public class Stg1 : StgBase {
 				break;
 		}
 	}
-#line hidden
+
 	protected override void setQuestionAns( string[] strArrArgs ) {
 		Destroy( goQuestion );
 		goQuestion = null;
@@ -213,14 +213,14 @@ public class Stg1 : StgBase {
 			}
 		}
 	}
-#line hidden
+
 	protected override void showQuestion( string strQuestionNum ) {
 		AudioManager.instance._Play( "choice" );
 		GC_GameManager.goParrent.SetActive( false );
 		GC_GameManager.goHeaderOff.SetActive( true );
 		setBottomObj( "Question/Question" + strQuestionNum , ref goQuestion );
 	}
-#line hidden
+
 	protected override void setItemTalkCommon( string strItemName ) {
 		switch ( strItemName ) {
 			case "item1" :
@@ -237,7 +237,7 @@ public class Stg1 : StgBase {
 				break;
 		}
 	}
-#line hidden
+
 	protected override void setFooterBtnParamOpt() {
 		switch ( iNowBg ) {
 			case 2 :
@@ -281,7 +281,7 @@ public class Stg1 : StgBase {
 				break;
 		}
 	}
-#line hidden
+
 	protected override void setFooterBtnOn() {
 		if ( bEndFooterMenuLock == true ) {
 			GC_GameManager.goParrent.SetActive( false );
@@ -346,7 +346,7 @@ public class Stg1 : StgBase {
 				break;
 		}
 	}
-#line hidden
+
 	protected override void setItemGousei( string[] strArrArgs ) {
 		if ( strSelectItemName == null || strSelectItemName == string.Empty ) {
 			return;
@@ -386,7 +386,7 @@ public class Stg1 : StgBase {
 		}
 		strSelectItemName = string.Empty;
 	}
-#line hidden
+
 	protected override bool moveViewEndOption() {
 		if ( bMorisioPut == true && iNowBg == 2 ) {
 			StartCoroutine( "scTimeLagTalk" );
@@ -394,7 +394,7 @@ public class Stg1 : StgBase {
 		}
 		return false;
 	}
-#line hidden
+
 	private IEnumerator scTimeLagTalk() {
 		GC_GameManager.goAllNotActive.SetActive( true );
 		yield return new WaitForSeconds( 1f );

@@ -26,8 +26,6 @@ public class Stg7 : StgBase
 
     private GameObject goFogs;
 
-    public Stg7() { }
-
     protected override void AwakeStg()
     {
     }

@@ -20,10 +20,6 @@ public class Stg3 : StgBase
     private bool bScFusumaOpen1OnnanokoInai = false;
     private bool bRyousinSinsituOpen = false;
 
-	public Stg3()
-	{
-	}
-
 	protected override void AwakeStg()
 	{
 	}
