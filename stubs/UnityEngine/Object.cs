@@ -26,7 +26,7 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			if (original is Component c) {
-				GameObject goClone = (GameObject)Instantiate(c.gameObject);
+				GameObject goClone = Instantiate(c.gameObject);
 				return goClone.components[c.gameObject.components.IndexOf(c)];
 			}
 			GameObject go = (GameObject)original;

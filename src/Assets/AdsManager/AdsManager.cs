@@ -95,7 +95,7 @@ public class AdsManager : MonoBehaviour
 		
 		if (goFelloPush != null)
 		{
-			goTmp = Instantiate(goFelloPush) as GameObject;
+			goTmp = Instantiate(goFelloPush);
 		}
 		
 		setDeviceInfo();
@@ -109,7 +109,7 @@ public class AdsManager : MonoBehaviour
 				{
 					CArr_AdsBanner[ii].gcAdsBanner = CArr_AdsBanner[ii].goAdsBanner.GetComponent<AdsManagerBanner>();
 					
-					goTmp = Instantiate(CArr_AdsBanner[ii].goAdsBanner) as GameObject;
+					goTmp = Instantiate(CArr_AdsBanner[ii].goAdsBanner);
 					goTmp.name = CArr_AdsBanner[ii].goAdsBanner.name;
 					
 					CArr_AdsBanner[ii].gcAdsBanner = goTmp.GetComponent<AdsManagerBanner>();
@@ -121,7 +121,7 @@ public class AdsManager : MonoBehaviour
 
 		if (C_AdsInters.goAdsInters != null)
 		{
-			goTmp = Instantiate(C_AdsInters.goAdsInters) as GameObject;
+			goTmp = Instantiate(C_AdsInters.goAdsInters);
       goTmp.name = C_AdsInters.goAdsInters.name;
       C_AdsInters.gcAdsInters = goTmp.GetComponent<AdsManagerInters>();
 		}

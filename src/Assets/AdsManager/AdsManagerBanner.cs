@@ -105,7 +105,7 @@ public class AdsManagerBanner : MonoBehaviour {
 		C_AdsDataBanner.gcNend.margin.right = 0;
 		
 		//ここcloneしないと/
-		goTmp = (GameObject)Instantiate(C_AdsDataBanner.goNend);
+		goTmp = Instantiate(C_AdsDataBanner.goNend);
 		C_AdsDataBanner.gcNend = goTmp.GetComponent<NendAdBanner>();
 		C_AdsDataBanner.goNend = goTmp;
 		goTmp = null;
@@ -174,7 +174,7 @@ public class AdsManagerBanner : MonoBehaviour {
 		C_AdsDataBanner.gcZucks.margin.right = 0;
 		
 		//ここcloneしないと/
-		goTmp = (GameObject)Instantiate(C_AdsDataBanner.goZucks);
+		goTmp = Instantiate(C_AdsDataBanner.goZucks);
 		C_AdsDataBanner.gcZucks = goTmp.GetComponent<ZucksAdStartShowRelativeBanner>();
 		C_AdsDataBanner.goZucks = goTmp;
 		goTmp = null;

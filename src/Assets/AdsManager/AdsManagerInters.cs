@@ -49,7 +49,7 @@ public class AdsManagerInters : MonoBehaviour {
 	//===========================================================================
 	private void NendPrepara() {
 
-		goTmp = (GameObject)Instantiate(C_AdsDataInters.goNend);
+		goTmp = Instantiate(C_AdsDataInters.goNend);
 		goTmp.name = "NendAdInterstitial";		//別で表示されるとハイジャックされるので名前を指定する
 		C_AdsDataInters.gcNend = goTmp.GetComponent<NendAdInterstitial>();
 		goTmp = null;
@@ -70,7 +70,7 @@ public class AdsManagerInters : MonoBehaviour {
 		C_AdsDataInters.gcZucks = C_AdsDataInters.goZucks.GetComponent<ZucksAdStartShowInterstitial>();
 		C_AdsDataInters.gcZucks.MediaId = C_AdsDataInters.ZucksMediaID;
 
-		goTmp = (GameObject)Instantiate(C_AdsDataInters.goZucks);
+		goTmp = Instantiate(C_AdsDataInters.goZucks);
 		goTmp.name = "ZucksAdInters";		//別で表示されるとハイジャックされるので名前を指定する
 		C_AdsDataInters.gcZucks = goTmp.GetComponent<ZucksAdStartShowInterstitial>();
 		goTmp = null;
@@ -95,7 +95,7 @@ public class AdsManagerInters : MonoBehaviour {
 		//friend_utility.cs アフクン関連まとめてます
 		//AdfurikunUtility
 
-		goTmp = (GameObject)Instantiate(C_AdsDataInters.goAdfuri);
+		goTmp = Instantiate(C_AdsDataInters.goAdfuri);
 		goTmp.name = "AdfurikunUtility";		//別で表示されるとハイジャックされるので名前を指定する
 		DontDestroyOnLoad(goTmp);
 
@@ -212,7 +212,7 @@ public class AdsManagerInters : MonoBehaviour {
 				C_AdsDataInters.auAdfuri.showIntersAd(gameObject);			//アフクン
 				if (Application.platform == RuntimePlatform.Android) {	//ダミーコライダー
 					if (!goTmpDummyCollider) {
-						goTmpDummyCollider = (GameObject)Instantiate(C_AdsDataInters.goDummyCollider);
+						goTmpDummyCollider = Instantiate(C_AdsDataInters.goDummyCollider);
 						goTmp = GameObject.Find("UI Root/Camera");
 						goTmpDummyCollider.transform.parent = goTmp.transform;
 					} else {

@@ -128,9 +128,9 @@ public class AdsViewSeting : MonoBehaviour {
 
 	void AdsIconDisplaySizeRatio(){
 		
-		float GG_Height_A = GreatestCommonDivisor((float)Screen.height, (float)Screen.width);
-		float GG_Height = (float)Screen.height / GG_Height_A;
-		float GG_Width = (float)Screen.width / GG_Height_A;
+		float GG_Height_A = GreatestCommonDivisor(Screen.height, Screen.width);
+		float GG_Height = Screen.height / GG_Height_A;
+		float GG_Width = Screen.width / GG_Height_A;
 		AdsIconDisplaySizeViewFlg = (GG_Height / GG_Width) >= 1.64f ? true : false;
 	}
 

@@ -299,7 +299,7 @@ public class AdsWWW : MonoBehaviour
 			switch (C_adsData.adType)
 			{
 			case "banner" :
-				iNum				=	(int)((long)C_adsData.number);
+				iNum				=	C_adsData.number;
 
 				if (iNum <= AdsManager.instance.iBannerNumInspector)
 				{

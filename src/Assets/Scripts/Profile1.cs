@@ -36,7 +36,7 @@ public class Profile1 : StgBase {
 
 	protected override void setEndTalkOption( string[] strArrArg ) {
 		StartCoroutine( "scAutoFadeMoveTalk" , strArrArg );
-		switch ( strArrArg[0].ToString() ) {
+		switch ( strArrArg[0] ) {
 			case "20" :
 				StartCoroutine( "scFadeIn" , "Gallery" );
 				break;
@@ -60,7 +60,7 @@ public class Profile1 : StgBase {
 	}
 
 	protected override void setBgCollider( string[] strArrArgs ) {
-		switch ( strArrArgs[0].ToString() ) {
+		switch ( strArrArgs[0] ) {
 			case "EndTitle" :
 				AudioManager.instance._Play( "button" );
 				StartCoroutine( "scEndRoll" );

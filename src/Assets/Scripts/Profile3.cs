@@ -37,7 +37,7 @@ public class Profile3 : StgBase {
 
 	protected override void setEndTalkOption( string[] strArrArg ) {
 		StartCoroutine( "scAutoFadeMoveTalk" , strArrArg );
-		switch ( strArrArg[0].ToString() ) {
+		switch ( strArrArg[0] ) {
 			case "40" :
 				StartCoroutine( "scFadeIn" , "Gallery" );
 				break;
@@ -61,7 +61,7 @@ public class Profile3 : StgBase {
 	}
 
 	protected override void setBgCollider( string[] strArrArgs ) {
-		switch ( strArrArgs[0].ToString() ) {
+		switch ( strArrArgs[0] ) {
 			case "EndTitle" :
 				AudioManager.instance._Play( "button" );
 				StartCoroutine( "scEndRoll" );

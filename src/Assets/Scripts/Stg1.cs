@@ -85,7 +85,7 @@ public class Stg1 : StgBase {
 
 	protected override void setEndTalkOption( string[] strArrArg ) {
 		StartCoroutine( "scAutoFadeMoveTalk" , strArrArg );
-		switch ( strArrArg[0].ToString() ) {
+		switch ( strArrArg[0] ) {
 			case "42" :
 				StartCoroutine( scShowTitle( 6f , "01" ) );
 				break;
@@ -146,7 +146,7 @@ public class Stg1 : StgBase {
 	}
 
 	protected override void setNextTalkOpt( string[] iTalkNo ) {
-		switch( iTalkNo[0].ToString() ) {
+		switch( iTalkNo[0] ) {
 			case "94":
 				break;
 			default:
@@ -167,7 +167,7 @@ public class Stg1 : StgBase {
 	}
 
 	protected override void setBgCollider( string[] strArrArgs ) {
-		switch ( strArrArgs[0].ToString() ) {
+		switch ( strArrArgs[0] ) {
 			case "ZmReizouko" :
 				AudioManager.instance._Play( "oepn_refrigerator" );
 				setBgZm( "BgZm03" );
@@ -352,7 +352,7 @@ public class Stg1 : StgBase {
 			return;
 		}
 		GameObject.Find( "select" ).SetActive( false );
-		switch ( "item" + strArrArgs[0].ToString() ) {
+		switch ( "item" + strArrArgs[0] ) {
 			case "item1" :
 				if ( strSelectItemName == "2" ) {
 					AudioManager.instance._Play( "itemget" );

@@ -138,7 +138,7 @@ public class Stg2 : StgBase
 		StartCoroutine ("scAutoFadeMoveTalk", strArrArg);
 
 		//会話終了直後に行いたいときはこちら
-		switch (strArrArg [0].ToString ()) {
+		switch (strArrArg [0]) {
 		case "27":
 			bEndFooterMenuLock = true;
 			StartCoroutine ("scGoToResult");
@@ -159,7 +159,7 @@ public class Stg2 : StgBase
 
 	protected override void setNextTalkOpt (string[] iTalkNo)
 	{
-		switch (iTalkNo [0].ToString ()) {
+		switch (iTalkNo [0]) {
 		case "10":
 			break;
 		}
@@ -180,7 +180,7 @@ public class Stg2 : StgBase
 
 	protected override void setBgCollider (string[] strArrArgs)
 	{
-		switch (strArrArgs [0].ToString ()) {
+		switch (strArrArgs [0]) {
 		case "ZmReizouko":
 			AudioManager.instance._Play ("oepn_refrigerator");
 			setBgZm ("BgZm03");
@@ -503,7 +503,7 @@ public class Stg2 : StgBase
 
 		GameObject.Find ("select").SetActive (false);
 
-		switch ("item"+ strArrArgs[0].ToString ()) {
+		switch ("item"+ strArrArgs[0]) {
 		case "item1":
 			if (strSelectItemName == "2") {
 				AudioManager.instance._Play("itemget");

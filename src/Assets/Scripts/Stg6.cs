@@ -159,7 +159,7 @@ public class Stg6 : StgBase {
 
 		StartCoroutine("scAutoFadeMoveTalk",strArrArg);
 
-		switch (strArrArg[0].ToString ()) {
+		switch (strArrArg[0]) {
 		case "58":
 			if(!bScKitchenObake) {
 				bEndFooterMenuLock = true;
@@ -223,7 +223,7 @@ public class Stg6 : StgBase {
 	
 	protected override void setBgCollider(string[] strArrArgs){
 
-			switch (strArrArgs[0].ToString ()) {
+			switch (strArrArgs[0]) {
 			case "ZmReizouko":
 				AudioManager.instance._Play("oepn_refrigerator");
 				setBgZm("BgZm03");
@@ -315,7 +315,7 @@ public class Stg6 : StgBase {
 		case "Num4":
 
 			AudioManager.instance._Play("desk_button");
-			ctrlOtoutoHikidasiDown(strArrArgs[0].ToString());
+			ctrlOtoutoHikidasiDown(strArrArgs[0]);
 			break;
 		case "Posuta":
 			

@@ -199,7 +199,7 @@ public class Stg7 : StgBase
     {
         StartCoroutine("scAutoFadeMoveTalk", strArrArg);
 
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "75":
                 bEndFooterMenuLock = true;
@@ -246,7 +246,7 @@ public class Stg7 : StgBase
 
     protected override void setBgCollider(string[] strArrArgs)
     {
-        switch (strArrArgs[0].ToString())
+        switch (strArrArgs[0])
         {
             case "ZmReizouko":
                 AudioManager.instance._Play("oepn_refrigerator");
@@ -678,7 +678,7 @@ public class Stg7 : StgBase
         if (strSelectItemName == null || strSelectItemName == string.Empty)
         { return; }
         GameObject.Find("select").SetActive(false);
-        switch ("item" + strArrArgs[0].ToString())
+        switch ("item" + strArrArgs[0])
         {
             case "item14":
                 if (strSelectItemName == "15")

@@ -179,7 +179,7 @@ public class Stg5 : StgBase
         //トーク終了時も遅延させる
         StartCoroutine("scAutoFadeMoveTalk", strArrArg);
 
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "16":
                 break;
@@ -283,7 +283,7 @@ public class Stg5 : StgBase
     **************************************************/
     protected override void setBgCollider(string[] strArrArgs)
     {
-        switch (strArrArgs[0].ToString())
+        switch (strArrArgs[0])
         {
             case "ZmReizouko":
                 AudioManager.instance._Play("oepn_refrigerator");
@@ -450,7 +450,7 @@ public class Stg5 : StgBase
             case "Num3":
             case "Num4":
                 AudioManager.instance._Play("desk_button");
-                ctrlOtoutoHikidasiDown(strArrArgs[0].ToString());
+                ctrlOtoutoHikidasiDown(strArrArgs[0]);
                 break;
             case "Posuta":
                 AudioManager.instance._Play("button");

@@ -50,7 +50,7 @@ public class ED1 : StgBase {
 		
 		StartCoroutine ("scAutoFadeMoveTalk" , strArrArg);
 
-		switch (strArrArg[0].ToString ()) {
+		switch (strArrArg[0]) {
 		case "20":
 			bEndFooterMenuLock = true;
 			StartCoroutine ("scTikaTikaAnten");
@@ -135,7 +135,7 @@ public class ED1 : StgBase {
 
 	protected override void setNextTalkOpt (string[] iTalkNo) {
 
-		switch (iTalkNo[0].ToString()) {
+		switch (iTalkNo[0]) {
 		
 			default:
 			break;
@@ -161,7 +161,7 @@ public class ED1 : StgBase {
 
 	protected override void setBgCollider (string[] strArrArgs) {
 
-		switch (strArrArgs[0].ToString ()) {
+		switch (strArrArgs[0]) {
 		case "EndTitle":
 			AudioManager.instance._Play("button");
 			StartCoroutine ("scEndRoll");
@@ -267,7 +267,7 @@ public class ED2 : StgBase {
 		
 		StartCoroutine ("scAutoFadeMoveTalk" , strArrArg);
 		
-		switch (strArrArg[0].ToString ()) {
+		switch (strArrArg[0]) {
 
 		case "42":
 			bEndFooterMenuLock = true;
@@ -299,7 +299,7 @@ public class ED2 : StgBase {
 
 	protected override void setBgCollider (string[] strArrArgs) {
 		
-		switch (strArrArgs[0].ToString ()) {
+		switch (strArrArgs[0]) {
 		case "EndTitle":
 			AudioManager.instance._Play("button");
 			StartCoroutine ("scEndRoll");

@@ -141,7 +141,7 @@ public class Stg3 : StgBase
     {
         base.StartCoroutine("scAutoFadeMoveTalk", strArrArg);
 
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "15":
                 this.startGameOver();
@@ -197,7 +197,7 @@ public class Stg3 : StgBase
 
     protected override void setNextTalkOpt(string[] iTalkNo)
     {
-        switch (iTalkNo[0].ToString())
+        switch (iTalkNo[0])
         {
             case "13":
                 goBg.transform.FindChild("haikei3").gameObject.SetActive(true);
@@ -237,7 +237,7 @@ public class Stg3 : StgBase
 
     protected override void setBgCollider(string[] strArrArgs)
     {
-        switch (strArrArgs[0].ToString())
+        switch (strArrArgs[0])
         {
             case "ZmReizouko":
                 AudioManager.instance._Play("oepn_refrigerator");
@@ -633,7 +633,7 @@ public class Stg3 : StgBase
 
         GameObject.Find("select").SetActive(false);
 
-        string strItemName = "item" + strArrArgs[0].ToString();
+        string strItemName = "item" + strArrArgs[0];
 
         switch (strItemName)
         {

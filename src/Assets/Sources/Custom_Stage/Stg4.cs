@@ -179,7 +179,7 @@ public class Stg4 : StgBase
     {
         StartCoroutine("scAutoFadeMoveTalk", strArrArg);
 
-        switch (strArrArg[0].ToString())
+        switch (strArrArg[0])
         {
             case "16":
                 if (!bKurayami)
@@ -211,7 +211,7 @@ public class Stg4 : StgBase
 
     protected override void setNextTalkOpt(string[] iTalkNo)
     {
-        switch (iTalkNo[0].ToString())
+        switch (iTalkNo[0])
         {
             case "11":
                 setBottomObj("Effect/effectSuna", ref goEffect);
@@ -264,7 +264,7 @@ public class Stg4 : StgBase
 
     protected override void setBgCollider(string[] strArrArgs)
     {
-        switch (strArrArgs[0].ToString())
+        switch (strArrArgs[0])
         {
             case "ZmReizouko":
                 if (bKurayami)
@@ -624,7 +624,7 @@ public class Stg4 : StgBase
         if (strSelectItemName == null || strSelectItemName == string.Empty) { return; }
         GameObject.Find("select").SetActive(false);
 
-        switch ("item" + strArrArgs[0].ToString())
+        switch ("item" + strArrArgs[0])
         {
             case "item7":
                 if (strSelectItemName == "8")
