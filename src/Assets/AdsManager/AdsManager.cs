@@ -370,8 +370,7 @@ public class AdsManager : MonoBehaviour
 		AndroidJavaObject windowManager  = mainActivity.Call<AndroidJavaObject>("getWindowManager");
 		AndroidJavaObject getDefaultDisplay = windowManager.Call<AndroidJavaObject>("getDefaultDisplay");
 		getDefaultDisplay.Call("getMetrics",DMetrics);
-		float density = DMetrics.Get<float>("density");
-		return density;
+		return DMetrics.Get<float>("density");
 	}
 	
 	private static double getInch()
@@ -388,8 +387,7 @@ public class AdsManager : MonoBehaviour
 		int HSize = DMetrics.Get<int>("heightPixels");
 		float wInch = WSize / XDensity;
 		float hInch = HSize / YDensity;
-		double test = System.Math.Sqrt(wInch * wInch + hInch * hInch);
-		return test;
+		return System.Math.Sqrt(wInch * wInch + hInch * hInch);
 	}
 	
 	

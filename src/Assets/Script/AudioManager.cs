@@ -118,15 +118,11 @@ public class AudioManager : MonoBehaviour
     }
     public void _Stop(enumSoundType enumSelectSoundType, bool ForcedProcessFlg = false)
     {
-        string[] TmpNameArr = new string[0];
-
-        StopSound(TmpNameArr, enumSelectSoundType, ForcedProcessFlg);
+        StopSound(new string[0], enumSelectSoundType, ForcedProcessFlg);
     }
     public void _Stop(bool ForcedProcessFlg = false)
     {
-        string[] TmpNameArr = new string[0];
-
-        StopSound(TmpNameArr, enumSoundType.NoType, ForcedProcessFlg);
+        StopSound(new string[0], enumSoundType.NoType, ForcedProcessFlg);
     }
 
 
@@ -142,15 +138,11 @@ public class AudioManager : MonoBehaviour
     }
     public void _Destroy(enumSoundType enumSelectSoundType, bool ForcedProcessFlg = false)
     {
-        string[] TmpNameArr = new string[0];
-
-        DestroySound(TmpNameArr, enumSelectSoundType, ForcedProcessFlg);
+        DestroySound(new string[0], enumSelectSoundType, ForcedProcessFlg);
     }
     public void _Destroy(bool ForcedProcessFlg = false)
     {
-        string[] TmpNameArr = new string[0];
-
-        DestroySound(TmpNameArr, enumSoundType.NoType, ForcedProcessFlg);
+        DestroySound(new string[0], enumSoundType.NoType, ForcedProcessFlg);
     }
 
     public float _ReturnSoundLength (string SoundName)
@@ -166,11 +158,7 @@ public class AudioManager : MonoBehaviour
     //	音声データ取得処理  
     private AudioClip AudioClipLoadRetrun (string SoundName)
     {
-        string pathName = "Audio/" + SoundName;
-
-        AudioClip Temp = Resources.Load(pathName) as AudioClip;//	.wav,.ogg,.mp3,.aiff 読込み対応
-
-        return Temp;
+        return Resources.Load("Audio/" + SoundName) as AudioClip;//	.wav,.ogg,.mp3,.aiff 読込み対応
     }
 
 	//	データセット処理

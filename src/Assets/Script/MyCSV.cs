@@ -9,9 +9,7 @@ namespace MyLib
 	public class MyCSV : MonoBehaviour {
 
 		public static string[,] CSVLoad(ref TextAsset csvtext){
-			string[,] res = SplitCsvGrid(csvtext.text);
-			
-			return res;
+			return SplitCsvGrid(csvtext.text);
 		}
 		public static string[,] SplitCsvGrid(string csvText)
 		{

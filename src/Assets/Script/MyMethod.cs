@@ -52,14 +52,11 @@ public static void setParrentExec(ref GameObject goChild, ref GameObject goParre
 #region instantiate
 
 public static GameObject setInstantiate(ref GameObject goPrefab){
-    GameObject goSetObj = Object.Instantiate(goPrefab);
-    return goSetObj;
+    return Object.Instantiate(goPrefab);
 }
 public static GameObject setInstantiate(string strPrefabPath){
-    string strStackTrace = System.Environment.StackTrace;
     Debug.Log ("生成パス:"+strPrefabPath);
-    GameObject goSetObj = Object.Instantiate(Resources.Load(strPrefabPath)) as GameObject;
-    return goSetObj;
+    return Object.Instantiate(Resources.Load(strPrefabPath)) as GameObject;
 }
 
 #endregion

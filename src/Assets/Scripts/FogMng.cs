@@ -68,8 +68,7 @@ public class FogMng : MonoBehaviour {
 	}
 
 	void creatNewSpeed(){
-		float giga = Random.Range(15,20);
-		Twp.duration = giga;
+		Twp.duration = Random.Range(15,20);
 	}
 
 	public void TweenPosSetEvent(){
