@@ -95,9 +95,9 @@ public class AudioManager : MonoBehaviour
 
 
     //	データセット処理
-    public void _SetData(string SoundName,enumSoundType enumSelectSoundType = enumSoundType.NoType, bool BatchControl = false,float AuVolume = 1,bool LoopFlg = true)
+    public void _SetData(string SoundName,enumSoundType enumSelectSoundType = enumSoundType.NoType, bool NotBatchControl = false,float AuVolume = 1,bool LoopFlg = true)
     {
-        SetSoundData        (SoundName,enumSelectSoundType,BatchControl,AuVolume,LoopFlg);
+        SetSoundData        (SoundName,enumSelectSoundType,NotBatchControl,AuVolume,LoopFlg);
     }
     public void _ChgLoopFlg(string SoundName, bool bLoopFlg)
     {
@@ -162,7 +162,7 @@ public class AudioManager : MonoBehaviour
     }
 
 	//	データセット処理
-    private void SetSoundData(string SoundName, enumSoundType enumSelectSoundType, bool BatchControl, float AuVolume, bool LoopFlg)
+    private void SetSoundData(string SoundName, enumSoundType enumSelectSoundType, bool NotBatchControl, float AuVolume, bool LoopFlg)
 	{
 		//	キーワードが生成済みか判定
 		for(int i=0; i<MAX_SOUND; i++)
@@ -178,7 +178,7 @@ public class AudioManager : MonoBehaviour
 			if(null == C_SoundClass[i].ASource)//	初期化時、後ろリストが埋まるので無駄にチェックの計算がかかるけど良しとする
 			{
 				C_SoundClass[i].SoundName			= SoundName;
-				C_SoundClass[i].NotBatchControl		= BatchControl;
+				C_SoundClass[i].NotBatchControl		= NotBatchControl;
 				C_SoundClass[i].enSoundType	        = enumSelectSoundType;//	現状 このパラメータしか使用してないので....
 
                 C_SoundClass[i].ASource             = this.gameObject.AddComponent<AudioSource>();//	thisゲームオブジェクトにAudioSourceオブジェクトを動的に追加する

@@ -128,10 +128,10 @@ public class AdsViewSeting : MonoBehaviour {
 
 	void AdsIconDisplaySizeRatio(){
 		
-		float GG_Height_A = GreatestCommonDivisor(Screen.height, Screen.width);
-		float GG_Height = Screen.height / GG_Height_A;
-		float GG_Width = Screen.width / GG_Height_A;
-		AdsIconDisplaySizeViewFlg = (GG_Height / GG_Width) >= 1.64f ? true : false;
+		float Divisor = GreatestCommonDivisor(Screen.height, Screen.width);
+		float RatioHeight = Screen.height / Divisor;
+		float RatioWidth = Screen.width / Divisor;
+		AdsIconDisplaySizeViewFlg = (RatioHeight / RatioWidth) >= 1.64f ? true : false;
 	}
 
 	float GreatestCommonDivisor(float DataA , float DataB){

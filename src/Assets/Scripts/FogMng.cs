@@ -22,7 +22,7 @@ public class FogMng : MonoBehaviour {
 	}
 
 	void FastPostion(){
-		float juud = Random.Range (-400 , 380);
+		float RandomPositionX = Random.Range (-400 , 380);
 		if (Random.Range (1 , 7) %2 ==0){
 			RivaseFlg = true;
 		}else{
@@ -30,12 +30,12 @@ public class FogMng : MonoBehaviour {
 		}
 		
 		if (!RivaseFlg){
-			Twp.from.x = juud;
+			Twp.from.x = RandomPositionX;
 			Twp.from.y = FromPositionY;
 			Twp.to.x = ToPositionX;
 			Twp.to.y = ToPositionY;
 		}else{
-			Twp.from.x = -1*juud;
+			Twp.from.x = -1*RandomPositionX;
 			Twp.from.y = FromPositionY;
 			Twp.to.x = -1*ToPositionX;
 			Twp.to.y = ToPositionY;
