@@ -16,7 +16,7 @@ public class GameOverManager : MonoBehaviour {
         AudioManager.instance._SetData("gameover", enumSoundType.BGM   , false, 1.0f, false);
         AudioManager.instance._SetData("button",   enumSoundType.SE    , false, 0.5f, false);
 
-        AdsManager.instance.ctrlShowBanner(1, false);
+        AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_COLOR, false);
         
         StartCoroutine("scGameOverEffect");
 	}
@@ -36,8 +36,8 @@ public class GameOverManager : MonoBehaviour {
 
         if (!AppManager.instance.bkakinNoAd)
         {
-            AdsManager.instance.ctrlShowBanner(2, false);
-            AdsManager.instance.ctrlShowBanner(1, true);
+            AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_BLACK, false);
+            AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_COLOR, true);
         }
 
         AppManager.instance.strLoadScene = nextSceneName;
@@ -52,7 +52,7 @@ public class GameOverManager : MonoBehaviour {
 		goGameOverPanel.SetActive(true);
         if (!AppManager.instance.bkakinNoAd)
         {
-            AdsManager.instance.ctrlShowBanner(2, true);
+            AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_BLACK, true);
         }
 		yield return new WaitForSeconds (1.0f);;
 		goBtnSet.SetActive(true);

@@ -17,8 +17,8 @@ public class ResultManager : MonoBehaviour {
 
 		if(AppManager.instance.bkakinNoAd == false)
 		{ 
-            AdsManager.instance.ctrlShowBanner(1, false);
-            AdsManager.instance.ctrlShowBanner(2, true);
+            AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_COLOR, false);
+            AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_BLACK, true);
 		}
 
         AudioManager.instance._Destroy(enumSoundType.BGM, true);
@@ -35,8 +35,8 @@ public class ResultManager : MonoBehaviour {
         goAllNonActive.SetActive(true);
         if (!AppManager.instance.bkakinNoAd)        // ノーマルバージョンは広告表示
         {
-            AdsManager.instance.ctrlShowBanner(1, true);
-            AdsManager.instance.ctrlShowBanner(2, false);
+            AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_COLOR, true);
+            AdsManager.instance.ctrlShowBanner((int)AdsManager.enumBanner.BANNER_BLACK, false);
         }
         AppManager.instance.iChallengeStgNum++;
         AudioManager.instance._Play("button");

@@ -172,7 +172,7 @@ public class ED1 : StgBase {
 	IEnumerator scEndRoll () {
 		GC_GameManager.goAllNotActive.SetActive (true);
 		GC_GameManager.goNativeAd.SetActive(false);
-		AdsManager.instance.ctrlShowBanner (1, false);
+		AdsManager.instance.ctrlShowBanner ((int)AdsManager.enumBanner.BANNER_COLOR, false);
 		yield return new WaitForSeconds (0.5f);
 
 		AudioManager.instance._ALLSoundStop ();
@@ -309,7 +309,7 @@ public class ED2 : StgBase {
 
 
 	IEnumerator scEndRoll () {
-		AdsManager.instance.ctrlShowBanner (1, false);
+		AdsManager.instance.ctrlShowBanner ((int)AdsManager.enumBanner.BANNER_COLOR, false);
 		GC_GameManager.goNativeAd.SetActive(false);
 		GC_GameManager.goAllNotActive.SetActive (true);
 		yield return new WaitForSeconds (0.5f);
