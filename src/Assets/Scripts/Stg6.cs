@@ -148,9 +148,9 @@ public class Stg6 : StgBase {
 	
 	protected override void setObjOpteBg9(){
 
-		string strKakusiCheckCode = PlayerPrefs.GetString ("KakusiItem");
+		string strKakusiItem = PlayerPrefs.GetString ("KakusiItem");
 
-		if(bNormalEndClear && strKakusiCheckCode.Substring(4,1) != "1" && bMorisioTalk && !bItem24Get){
+		if(bNormalEndClear && strKakusiItem.Substring(4,1) != "1" && bMorisioTalk && !bItem24Get){
 			goBg.transform.FindChild("item24").gameObject.SetActive(true);
 		}
 	}

@@ -188,8 +188,8 @@ public class Stg7 : StgBase
     }
     protected override void setObjOpteBg12()
     {
-        string strKakushiItem = PlayerPrefs.GetString("KakusiItem");
-        if ((bNormalEndClear) && (strKakushiItem.Substring(5, 1) != "1") && (!bItem25Get) && (bItem16Use))
+        string strKakusiItem = PlayerPrefs.GetString("KakusiItem");
+        if ((bNormalEndClear) && (strKakusiItem.Substring(5, 1) != "1") && (!bItem25Get) && (bItem16Use))
         {
             goBg.transform.FindChild("item25").gameObject.SetActive(true);
         }
@@ -365,8 +365,8 @@ public class Stg7 : StgBase
                     setItemBox();
                     strSelectItemName = string.Empty;
                     bItem16Use = true;
-                    string strKakushiItem = PlayerPrefs.GetString("KakusiItem");
-                    if ((bNormalEndClear) && (strKakushiItem.Substring(5, 1) != "1"))
+                    string strKakusiItem = PlayerPrefs.GetString("KakusiItem");
+                    if ((bNormalEndClear) && (strKakusiItem.Substring(5, 1) != "1"))
                     {
                         goBg.transform.FindChild("item25").gameObject.SetActive(true);
                     }

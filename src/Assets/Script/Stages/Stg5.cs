@@ -193,11 +193,11 @@ public class Stg5 : StgBase
                 ctrlGetItem(new string[] { "item9" });
                 break;
             case "86":
-                string strKakusi = PlayerPrefs.GetString("KakusiItem");
+                string strKakusiItem = PlayerPrefs.GetString("KakusiItem");
 
                 if (bNormalEndClear)
                 {
-                    if (strKakusi.Substring(3, 1) != "1")
+                    if (strKakusiItem.Substring(3, 1) != "1")
                     {
                         return;
                     }
@@ -420,10 +420,10 @@ public class Stg5 : StgBase
                     setBgZm("BgZm10_hikidasi");
                     goZmBg.transform.FindChild("hikidasiOpen").gameObject.SetActive(true);
 
-                    string strKakusi = PlayerPrefs.GetString("KakusiItem");
+                    string strKakusiItem = PlayerPrefs.GetString("KakusiItem");
                     if (bNormalEndClear && bPosutaTalk)
                     {
-                        if (strKakusi.Substring(3, 1) != "1")
+                        if (strKakusiItem.Substring(3, 1) != "1")
                         {
                             if (!bItem23Get)
                             {

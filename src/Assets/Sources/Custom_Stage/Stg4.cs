@@ -615,11 +615,11 @@ public class Stg4 : StgBase
 
     protected override void setItemGousei(string[] strArrArgs)
     {
-        string KakusiItem_tmp = PlayerPrefs.GetString("KakusiItem");
+        string strKakusiItem = PlayerPrefs.GetString("KakusiItem");
 
         if (!bNormalEndClear) { return; }
 
-        if (KakusiItem_tmp.Substring(2, 1) == "1") { return; }
+        if (strKakusiItem.Substring(2, 1) == "1") { return; }
 
         if (strSelectItemName == null || strSelectItemName == string.Empty) { return; }
         GameObject.Find("select").SetActive(false);
