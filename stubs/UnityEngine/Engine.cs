@@ -180,27 +180,39 @@ namespace UnityEngine
 	public class Collider : Behaviour { }
 	public class BoxCollider : Collider { }
 
-	// WWW: a file:// address is read at once; an http:// one is fetched on another thread: the first look at isDone
-	// gives it up to a second of real time to answer, each later look 5 ms. Until then error is null and text empty.
+	// WWW: a file:// address is read at once; an http:// one is fetched on another thread. As in Unity, what the
+	// request shows changes only between frames: the first look in a frame takes its state, giving it up to a second
+	// of real time to answer on the very first look, 5 ms on each later one. Until it is done error is null, text empty.
 	public class WWW
 	{
 		public string url { get; }
-		public string error { get; private set; }
-		public byte[] bytes { get; private set; } = new byte[0];
-		public bool isDone { get { return request == null || request.Wait(iLooks++ == 0 ? 1000 : 5); } }
+		public string error { get { return isDone ? strError : null; } }
+		public byte[] bytes { get { return isDone ? byteArr : new byte[0]; } }
+		public bool isDone {
+			get {
+				if (iFrame != Time.frameCount) {
+					bDone = request == null || request.Wait(iFrame < 0 ? 1000 : 5);
+					iFrame = Time.frameCount;
+				}
+				return bDone;
+			}
+		}
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		readonly System.Threading.Tasks.Task request;
-		int iLooks;
+		string strError;
+		byte[] byteArr = new byte[0];
+		int iFrame = -1;
+		bool bDone;
 
 		public WWW(string url)
 		{
 			this.url = url;
 			try {
 				var uri = new Uri(url);
-				if (uri.IsFile) bytes = File.ReadAllBytes(uri.LocalPath);
+				if (uri.IsFile) byteArr = File.ReadAllBytes(uri.LocalPath);
 				else request = System.Threading.Tasks.Task.Run(() => Fetch(uri));
 			} catch (Exception e) {
-				error = e.Message;
+				strError = e.Message;
 			}
 		}
 
@@ -209,11 +221,11 @@ namespace UnityEngine
 			try {
 				using (var client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) }) {
 					var response = client.GetAsync(uri).GetAwaiter().GetResult();
-					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
-					else bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+					if (!response.IsSuccessStatusCode) strError = (int)response.StatusCode + " " + response.ReasonPhrase;
+					else byteArr = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
 				}
 			} catch (Exception e) {
-				error = e.Message;
+				strError = e.Message;
 			}
 		}
 	}
