@@ -71,6 +71,14 @@ public class SoundTests
 		Assert.False(am.isPlaySound("bgm"));
 		Assert.Equal(1f, am._ReturnSoundVolume("bgm"));
 
+		// stopped in the middle of its fade-out, it plays again at its own volume
+		am._Play("bgm");
+		am._StopEffect("bgm", 1f);
+		Play.Wait(0.5f);
+		am._Stop("bgm");
+		am._Play("bgm");
+		Assert.Equal(1f, am._ReturnSoundVolume("bgm"));
+
 		am.chageVolume("bgm", 0.3f);
 		Assert.Equal(0.3f, am._ReturnSoundVolume("bgm"));
 	}

@@ -44,6 +44,7 @@ public class AudioManager : MonoBehaviour
 		public string           SoundName                   = null;
 		public AudioSource      ASource                     = null;
         public bool             NotBatchControl             = false;
+        public float            StopEffectVolume            = -1;//	音量を下げて止める途中の元のボリューム(途中でなければ-1)
 
 
 
@@ -400,6 +401,11 @@ public class AudioManager : MonoBehaviour
         if(null != IE_Coroutine)
         {
             StopCoroutine       (IE_Coroutine);
+            if (0 <= C_SoundClass[st_IECoroutineControlINDEX].StopEffectVolume)//	音量を下げて止める途中ならボリュームを元に戻す
+            {
+                C_SoundClass[st_IECoroutineControlINDEX].ASource.volume = C_SoundClass[st_IECoroutineControlINDEX].StopEffectVolume;
+                C_SoundClass[st_IECoroutineControlINDEX].StopEffectVolume = -1;
+            }
             IE_Coroutine                 = null;
             st_IECoroutineControlINDEX   = MAX_SOUND;//	リセット
         }
@@ -408,6 +414,7 @@ public class AudioManager : MonoBehaviour
     {
         float fStopTime = StopTime;
         float fVol = C_SoundClass[Index].ASource.volume;//	オリジナルのボリュームを取得しておく
+        C_SoundClass[Index].StopEffectVolume = fVol;
         while (true)
         {
             fStopTime = fStopTime - Time.deltaTime;
@@ -425,6 +432,7 @@ public class AudioManager : MonoBehaviour
 
         C_SoundClass[Index].ASource.Stop();
         C_SoundClass[Index].ASource.volume = fVol;//	ボリュームを元に戻す
+        C_SoundClass[Index].StopEffectVolume = -1;
     }
 
     //	破棄処理  
