@@ -43,6 +43,9 @@ public class AdsTests
 		Assert.True(Play.Reported("[ad] adfurikun interstitial adfuri-inters show"));
 		Assert.Same(Play.Find("AdfurikunUtility").GetComponent<AdfurikunUtility>(), AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.auAdfuri);
 		Assert.NotNull(Play.Find("UI Root/Camera/DummyCollider(Clone)"));
+		// with no interstitial prefab nothing is shown, and nothing throws
+		AdsManager.instance.C_AdsInters.gcAdsInters = null;
+		AdsManager.instance.ctrlShowInters();
 	}
 
 	[Fact]
@@ -74,6 +77,12 @@ public class AdsTests
 		Play.Wait(61);
 		Assert.False(goNative);
 		Assert.NotNull(Play.Find("NendAdNative_Canvas(Clone)"));
+		// shown again while shown, it still refreshes once a cycle
+		AdsViewSeting.Instance.InitadsView(true, false, false, true);
+		Play.Wait(59.5f);
+		goNative = Play.Find("NendAdNative_Canvas(Clone)");
+		Play.Wait(1);
+		Assert.True(goNative);
 		AdsViewSeting.Instance.adsDontView();
 		Play.Wait(0.1f);
 		Assert.Null(Play.Find("NendAdNative_Canvas(Clone)"));

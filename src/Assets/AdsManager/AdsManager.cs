@@ -219,7 +219,7 @@ public class AdsManager : MonoBehaviour
       if (bAdAwake && C_AdsInters.gcAdsInters != null) {
         C_AdsInters.gcAdsInters.setDispersion (bFrequency, fInterval);
       }
-    } else if (Application.systemLanguage != SystemLanguage.Japanese) {
+    } else if (Application.systemLanguage != SystemLanguage.Japanese && bAdAwake && C_AdsInters.gcAdsInters != null) {
       C_AdsInters.gcAdsInters.setShow ("Adfuri", fInterval == 9999.0f ? C_AdsInters.gcAdsInters.C_AdsDataInters.fInterval : fInterval);
     }
 	}
@@ -280,9 +280,9 @@ public class AdsManager : MonoBehaviour
       }
     }
     goNendAdNative.SetActive (mView);
-    if (mView)
+    if (mView && !IsInvoking ("NendAdNative_Reflesh"))
       Invoke ("NendAdNative_Reflesh", iNendAdNativeRefleshRate);
-    else if (IsInvoking ("NendAdNative_Reflesh"))
+    else if (!mView && IsInvoking ("NendAdNative_Reflesh"))
       CancelInvoke ("NendAdNative_Reflesh");
 	}
 	
