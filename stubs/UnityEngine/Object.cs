@@ -144,7 +144,7 @@ namespace UnityEngine
 			map[transform] = clone.transform;
 			clone.transform.localPosition = transform.localPosition;
 			clone.transform.localScale = transform.localScale;
-			clone.transform.rotation = transform.rotation;
+			clone.transform.localRotation = transform.localRotation;
 			foreach (Component c in components) {
 				if (c is Transform || c.bDestroyed) continue;
 				Component cc = c.CloneFor(clone);
@@ -188,7 +188,7 @@ namespace UnityEngine
 		internal Transform parentRaw;
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation;
+		public Quaternion localRotation;
 
 		public Transform parent
 		{

@@ -29,7 +29,7 @@ public static void setLocalPosition(ref GameObject goObj,Vector3 v3Pos){
 }
 /*ゲームオブジェクトの回転*/
 public static void setLocalRotate(ref GameObject goObj,Vector3 v3Rotate){
-    goObj.transform.rotation = Quaternion.Euler(v3Rotate);
+    goObj.transform.localRotation = Quaternion.Euler(v3Rotate);
 }
 
 /*親子おきかえ*/
