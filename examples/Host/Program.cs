@@ -29,9 +29,9 @@ public static class Program
 			Console.WriteLine("> " + strLine.Trim());
 			GameObject go = (strArr[0] == "click" || strArr[0] == "send") && strArr.Length > 1 ? GameObject.Find(strArr[1]) : null;
 			switch (strArr[0]) {
-				case "wait": StandIn.Run(float.Parse(strArr[1], CultureInfo.InvariantCulture)); break;
+				case "wait" when strArr.Length > 1: StandIn.Run(float.Parse(strArr[1], CultureInfo.InvariantCulture)); break;
 				case "click":
-					if (go == null) { Console.WriteLine("no active object " + strArr[1]); break; }
+					if (go == null) { Console.WriteLine("no active object " + (strArr.Length > 1 ? strArr[1] : "")); break; }
 					go.SendMessage("OnClick");
 					StandIn.Tick();
 					break;
