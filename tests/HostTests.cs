@@ -9,7 +9,7 @@ public class HostTests
 	[Fact]
 	public void CommandsWithoutTheirWordAreAnsweredAndTheSessionGoesOn()
 	{
-		Play.Start();
+		Play.Start();		// the default settings; the host then starts the game itself
 		StandIn.Reset();
 		StringWriter output = new StringWriter();
 		TextWriter stdout = Console.Out;

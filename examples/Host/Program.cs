@@ -27,16 +27,17 @@ public static class Program
 			string[] strArr = strLine.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (strArr.Length == 0 || strArr[0].StartsWith("#")) continue;
 			Console.WriteLine("> " + strLine.Trim());
-			GameObject go = (strArr[0] == "click" || strArr[0] == "send") && strArr.Length > 1 ? GameObject.Find(strArr[1]) : null;
+			string strName = strArr.Length > 1 ? strArr[1] : "";
+			GameObject go = (strArr[0] == "click" || strArr[0] == "send") && strArr.Length > 1 ? GameObject.Find(strName) : null;
 			switch (strArr[0]) {
 				case "wait" when strArr.Length > 1: StandIn.Run(float.Parse(strArr[1], CultureInfo.InvariantCulture)); break;
 				case "click":
-					if (go == null) { Console.WriteLine("no active object " + (strArr.Length > 1 ? strArr[1] : "")); break; }
+					if (go == null) { Console.WriteLine("no active object " + strName); break; }
 					go.SendMessage("OnClick");
 					StandIn.Tick();
 					break;
 				case "send":
-					if (go == null || strArr.Length < 3) { Console.WriteLine("no active object " + (strArr.Length > 1 ? strArr[1] : "")); break; }
+					if (go == null || strArr.Length < 3) { Console.WriteLine("no active object " + strName); break; }
 					if (strArr.Length > 3) go.SendMessage(strArr[2], strArr.Skip(3).ToArray()); else go.SendMessage(strArr[2]);
 					StandIn.Tick();
 					break;
